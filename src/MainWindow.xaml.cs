@@ -276,7 +276,7 @@ namespace _3DPrintCost
                 // Create price details
                 StringBuilder detail = new StringBuilder();
                 detail.AppendLine(rm.GetString("calculation_energy_costs", Thread.CurrentThread.CurrentCulture).Replace("[value]", (costs_energy * iupCopies.Value).ToString() + cbCurrencies.Text).Replace("[print_duration]", (printDuration * iupCopies.Value).ToString()));
-                detail.AppendLine(rm.GetString("calculation_material_costs", Thread.CurrentThread.CurrentCulture).Replace("[value]", (costs_material * iupCopies.Value).ToString() + cbCurrencies.Text).Replace("[material]", (iupME.Value.Value * multiplicatormME * iupCopies.Value.Value).ToString()));
+                detail.AppendLine(rm.GetString("calculation_material_costs", Thread.CurrentThread.CurrentCulture).Replace("[value]", (costs_material * iupCopies.Value).ToString() + cbCurrencies.Text).Replace("[material]", (dupAmountOfMaterial.Value.Value * iupCopies.Value.Value).ToString() + strME));
                
                 if(additional_work_costs > 0)
                     detail.AppendLine(rm.GetString("calculation_additional_work_costs", Thread.CurrentThread.CurrentCulture).Replace("[value]", additional_work_costs + cbCurrencies.Text.ToString()).Replace("[duration]", additional_work_duration.ToString()));
@@ -398,7 +398,7 @@ namespace _3DPrintCost
             if (row != null)
             {
                 var result = await this.ShowMessageAsync(rm.GetString("message_profile_exists_title", Thread.CurrentThread.CurrentCulture),
-                                                                    rm.GetString("message_profile_exists_content", Thread.CurrentThread.CurrentCulture).Replace("[profile]", cbProfiles.SelectedItem.ToString()),
+                                                                    rm.GetString("message_profile_exists_content", Thread.CurrentThread.CurrentCulture).Replace("[profile]", cbProfiles.Text),
                                                                     MessageDialogStyle.AffirmativeAndNegative);
                 if (result == MessageDialogResult.Affirmative)
                 {
@@ -411,7 +411,7 @@ namespace _3DPrintCost
                     Properties.Settings.Default.Save();
 
                     await this.ShowMessageAsync(rm.GetString("message_profile_changed_title", Thread.CurrentThread.CurrentCulture),
-                                                                    rm.GetString("message_profile_changed_content", Thread.CurrentThread.CurrentCulture).Replace("[profile]", cbProfiles.SelectedItem.ToString()));
+                                                                    rm.GetString("message_profile_changed_content", Thread.CurrentThread.CurrentCulture).Replace("[profile]", cbProfiles.Text));
                 }
                 else
                 {
@@ -679,6 +679,11 @@ namespace _3DPrintCost
             {
                 System.Diagnostics.Process.Start(link_docs);
             }
+        }
+
+        private void miAbout_Click(object sender, RoutedEventArgs e)
+        {
+            about.IsOpen = true;
         }
 
         #endregion Events
