@@ -385,8 +385,8 @@ namespace _3DPrintCost
         {
             if (cbProfiles.Text == "")
             {
-                await this.ShowMessageAsync(rm.GetString("message_missing_material_name_title", Thread.CurrentThread.CurrentCulture),
-                                            rm.GetString("message_missing_material_name_content", Thread.CurrentThread.CurrentCulture));
+                await this.ShowMessageAsync(rm.GetString("message_missing_name_title", Thread.CurrentThread.CurrentCulture),
+                                            rm.GetString("message_missing_name_content", Thread.CurrentThread.CurrentCulture));
                 cbProfiles.Focus();
                 return;
             }
