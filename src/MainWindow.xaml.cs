@@ -567,10 +567,16 @@ namespace _3DPrintCost
             {
                 // Load previous
                 if(tableMaterialAsXml != "")
+                {
                     materials = XmlStringToDataTable(tableMaterialAsXml);
+                    cbMaterials.ItemsSource = materials.DefaultView;
+                }
 
                 if (tableProfilesAsXml != "")
+                {
                     profiles = XmlStringToDataTable(tableProfilesAsXml);
+                    cbProfiles.ItemsSource = profiles.DefaultView;
+                }
             }
         }
 
