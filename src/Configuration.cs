@@ -131,7 +131,7 @@ namespace _3DPrintCost
 			get
 			{
 				if (SignleTonInstance == null)
-					return new Configuration();
+					return SignleTonInstance = new Configuration();
 				else
 					return SignleTonInstance;
 			}

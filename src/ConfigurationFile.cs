@@ -25,7 +25,7 @@ namespace _3DPrintCost
 
 		}
 
-		public static void Save(Configuration configuration)
+		public static bool Save(Configuration configuration)
 		{
 			try
 			{
@@ -40,9 +40,11 @@ namespace _3DPrintCost
 				Properties.Settings.Default.startupLanguage = configuration.GENERAL_LANGUAGE.IetfLanguageTag;
 				// Write values and save them to the user config
 				Properties.Settings.Default.Save();
+				return true;
 			}
 			catch (Exception)
 			{
+				return false;
 			}
 		}
 

@@ -234,7 +234,10 @@ namespace _3DPrintCost
             if(dupPrintDuration.Value > 0 
                 && dupPowerPrinter.Value > 0
                 && iupME.Value > 0
-                && dupAmountOfMaterial.Value > 0)
+                && dupAmountOfMaterial.Value > 0
+                && dupPriceMaterialPerME.Value >= 0
+                && dupEnergyPriceInCt.Value >= 0
+                && iupCopies.Value > 0)
             {
                 // Conversation stats
                 strME = cbUnitMaterialUsed.Text;
@@ -388,6 +391,11 @@ namespace _3DPrintCost
                 await this.ShowMessageAsync(rm.GetString("message_missing_name_title", Thread.CurrentThread.CurrentCulture),
                                             rm.GetString("message_missing_name_content", Thread.CurrentThread.CurrentCulture));
                 cbProfiles.Focus();
+                return;
+            }
+            if (dupPowerPrinter.Value == null || dupEnergyPriceInCt.Value == null || iupCopies.Value == null)
+            {
+                await this.ShowMessageAsync(rm.GetString("message_wrong_input_title", Thread.CurrentThread.CurrentCulture), rm.GetString("message_wrong_input_content", Thread.CurrentThread.CurrentCulture));
                 return;
             }
 

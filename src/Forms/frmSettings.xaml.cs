@@ -69,9 +69,11 @@ namespace _3DPrintCost.Forms
             if ((await DialogManager.ShowMessageAsync(this, rm.GetString("message_save_settigns_title", Thread.CurrentThread.CurrentCulture), rm.GetString("message_save_settigns_content", Thread.CurrentThread.CurrentCulture), MessageDialogStyle.AffirmativeAndNegative)) == MessageDialogResult.Affirmative)
             {
                 // Save Config
-                ConfigurationFile.Save(pgSettings.SelectedObject as Configuration);                
-                DialogResult = true;                
-                Close();
+                if (ConfigurationFile.Save(pgSettings.SelectedObject as Configuration))
+                {
+                    DialogResult = true;
+                    Close();
+                }
             }            
         }
         private async void btnReset_Click(object sender, RoutedEventArgs e)
@@ -79,6 +81,14 @@ namespace _3DPrintCost.Forms
             if ((await DialogManager.ShowMessageAsync(this, rm.GetString("message_reset_settigns_title", Thread.CurrentThread.CurrentCulture), rm.GetString("message_reset_settigns_content", Thread.CurrentThread.CurrentCulture), MessageDialogStyle.AffirmativeAndNegative)) == MessageDialogResult.Affirmative)
             {
                 _3DPrintCost.Properties.Settings.Default.Reset();
+                // Load the defaults into the shown configuration and clear the tables, so the grid and the save show them
+                Configuration defaults = new Configuration();
+                foreach (PropertyInfo property in typeof(Configuration).GetProperties().Where(prop => prop.CanWrite))
+                    property.SetValue(MyConfiguration, property.GetValue(defaults));
+                pgSettings.SelectedObject = null;
+                pgSettings.SelectedObject = MyConfiguration;
+                materials.Clear();
+                profiles.Clear();
                 ConfigurationFile.Save(pgSettings.SelectedObject as Configuration);                
             }
         }
