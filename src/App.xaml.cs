@@ -24,8 +24,6 @@ namespace _3DPrintCost
 			Configuration config = Configuration.Instance;
 			if (config.THEME_NAME != null && config.THEME_APP_SYLE != null)
 			{
-				string themeName = config.THEME_NAME.Name;
-				string appStyleName = config.THEME_APP_SYLE.Name;
 				ThemeManager.ChangeAppStyle(Current, config.THEME_NAME, config.THEME_APP_SYLE);
 			}
 			Thread.CurrentThread.CurrentUICulture = config.GENERAL_LANGUAGE;

@@ -241,7 +241,6 @@ namespace _3DPrintCost
             {
                 // Conversation stats
                 strME = cbUnitMaterialUsed.Text;
-                String strMaterial = cbUnitMaterial.Text;
                 double multiplicatormME = 0;
                 double multiplicatorMaterial = 0;
 
@@ -518,9 +517,6 @@ namespace _3DPrintCost
             DataRowView rowView = combobox.SelectedItem as DataRowView;
             if (rowView != null)
             {
-                string search = "PROFILE LIKE '" + rowView["PROFILE"].ToString() + "'";
-
-
                 dupPowerPrinter.Value = (double)rowView["PRINTER_POWER"];
                 sProfit.Value = (double)rowView["PROFIT"];
                 dupEnergyPriceInCt.Value = (double)rowView["ENGERY_PRICE"];
@@ -547,7 +543,6 @@ namespace _3DPrintCost
                 DataRow unitRow = units.Rows.Find(unit);
                 if(unitRow != null)
                 {
-                    int unitRowInteger = units.Rows.IndexOf(unitRow);
                     cbUnitMaterial.SelectedIndex = units.Rows.IndexOf(unitRow);
                 }
                 
