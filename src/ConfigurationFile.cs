@@ -55,8 +55,7 @@ namespace _3DPrintCost
 			// empty input is returned unchanged.
 			if (!String.IsNullOrEmpty(path))
 			{
-				string last = "";
-				last = path.Substring(path.Length - 1, 1);
+				string last = path.Substring(path.Length - 1, 1);
 				if ((last == "\\") || (last == "/"))
 				{
 					path = deleteLastSlash((path.Substring(0, path.Length - 1)));

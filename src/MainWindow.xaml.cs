@@ -281,7 +281,7 @@ namespace _3DPrintCost
                 detail.AppendLine(rm.GetString("calculation_material_costs", Thread.CurrentThread.CurrentCulture).Replace("[value]", (costs_material * iupCopies.Value).ToString() + cbCurrencies.Text).Replace("[material]", (dupAmountOfMaterial.Value.Value * iupCopies.Value.Value).ToString() + strME));
                
                 if(additional_work_costs > 0)
-                    detail.AppendLine(rm.GetString("calculation_additional_work_costs", Thread.CurrentThread.CurrentCulture).Replace("[value]", additional_work_costs + cbCurrencies.Text.ToString()).Replace("[duration]", additional_work_duration.ToString()));
+                    detail.AppendLine(rm.GetString("calculation_additional_work_costs", Thread.CurrentThread.CurrentCulture).Replace("[value]", additional_work_costs + cbCurrencies.Text).Replace("[duration]", additional_work_duration.ToString()));
                 detail.AppendLine(rm.GetString("calculation_earnings", Thread.CurrentThread.CurrentCulture).Replace("[value]", (costsSum * sProfit.Value / 100).ToString() + cbCurrencies.Text));
                
                 lblPriceDetails.Content = detail.ToString();
@@ -305,8 +305,7 @@ namespace _3DPrintCost
         {
             StringWriter sw = new StringWriter();
             dt.WriteXml(sw, XmlWriteMode.WriteSchema);
-            string result = sw.ToString();
-            return result;
+            return sw.ToString();
         }
 
         private DataTable XmlStringToDataTable(string xml)
@@ -409,9 +408,9 @@ namespace _3DPrintCost
                                                                     MessageDialogStyle.AffirmativeAndNegative);
                 if (result == MessageDialogResult.Affirmative)
                 {
-                    row["PRINTER_POWER"] = (double)dupPowerPrinter.Value.Value;
-                    row["PROFIT"] = (double)sProfit.Value;
-                    row["ENGERY_PRICE"] = (double)dupEnergyPriceInCt.Value.Value;
+                    row["PRINTER_POWER"] = dupPowerPrinter.Value.Value;
+                    row["PROFIT"] = sProfit.Value;
+                    row["ENGERY_PRICE"] = dupEnergyPriceInCt.Value.Value;
                     row["COPIES"] = iupCopies.Value.Value;
                     row["CURRENCY"] = cbCurrencies.Text;
                     tableProfilesAsXml = DataTableToXmlString(profiles);
@@ -431,9 +430,9 @@ namespace _3DPrintCost
                 // Add
                 DataRow rowAdd = profiles.NewRow();
                 rowAdd["PROFILE"] = cbProfiles.Text;
-                rowAdd["PRINTER_POWER"] = (double)dupPowerPrinter.Value.Value;
-                rowAdd["PROFIT"] = (double)sProfit.Value;
-                rowAdd["ENGERY_PRICE"] = (double)dupEnergyPriceInCt.Value.Value;
+                rowAdd["PRINTER_POWER"] = dupPowerPrinter.Value.Value;
+                rowAdd["PROFIT"] = sProfit.Value;
+                rowAdd["ENGERY_PRICE"] = dupEnergyPriceInCt.Value.Value;
                 rowAdd["COPIES"] = iupCopies.Value.Value;
                 rowAdd["CURRENCY"] = cbCurrencies.Text;
                 profiles.Rows.Add(rowAdd);
@@ -442,7 +441,7 @@ namespace _3DPrintCost
                 Properties.Settings.Default.Save();
 
                 await this.ShowMessageAsync(rm.GetString("message_profile_added_title", Thread.CurrentThread.CurrentCulture),
-                                                                rm.GetString("message_profile_added_content", Thread.CurrentThread.CurrentCulture).Replace("[profile]", cbProfiles.Text.ToString()));
+                                                                rm.GetString("message_profile_added_content", Thread.CurrentThread.CurrentCulture).Replace("[profile]", cbProfiles.Text));
             }
         }
 

@@ -27,7 +27,7 @@ namespace _3DPrintCost
 			_propertyItem = propertyItem;
 
 			_passwordBox = new PasswordBox();
-			_passwordBox.Password = (String)((CustomPropertyItem)propertyItem).Value;
+			_passwordBox.Password = (String)propertyItem.Value;
 
 			_passwordBox.LostFocus += OnLostFocus;
 
@@ -36,9 +36,9 @@ namespace _3DPrintCost
 
 		private void OnLostFocus(object sender, RoutedEventArgs e)
 		{
-			if (!_passwordBox.Password.Equals((String)((CustomPropertyItem)_propertyItem).Value))
+			if (!_passwordBox.Password.Equals((String)_propertyItem.Value))
 			{
-				((CustomPropertyItem)_propertyItem).Value = _passwordBox.Password;
+				_propertyItem.Value = _passwordBox.Password;
 			}
 		}
 	}
