@@ -75,39 +75,16 @@ namespace Xceed.Wpf.Toolkit.PropertyGrid
 	}
 
 	/// <summary>
-	/// An item whose Value is kept in the item itself.
-	/// </summary>
-	public class CustomPropertyItem : INotifyPropertyChanged
-	{
-		private object value;
-
-		public event PropertyChangedEventHandler PropertyChanged;
-
-		public bool IsReadOnly { get; protected set; }
-
-		public virtual object Value
-		{
-			get { return value; }
-			set
-			{
-				this.value = value;
-				OnValueChanged();
-			}
-		}
-
-		protected void OnValueChanged()
-		{
-			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Value"));
-		}
-	}
-
-	/// <summary>
 	/// An item whose Value is a property of the grid's selected object.
 	/// </summary>
-	public class PropertyItem : CustomPropertyItem
+	public class PropertyItem : INotifyPropertyChanged
 	{
 		private readonly object instance;
 		private readonly PropertyDescriptor descriptor;
+
+		public event PropertyChangedEventHandler PropertyChanged;
+
+		public bool IsReadOnly { get; }
 
 		internal PropertyItem(object instance, PropertyDescriptor descriptor)
 		{
@@ -116,13 +93,13 @@ namespace Xceed.Wpf.Toolkit.PropertyGrid
 			IsReadOnly = descriptor.IsReadOnly;
 		}
 
-		public override object Value
+		public object Value
 		{
 			get { return descriptor.GetValue(instance); }
 			set
 			{
 				descriptor.SetValue(instance, value);
-				OnValueChanged();
+				PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Value"));
 			}
 		}
 	}
